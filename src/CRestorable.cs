@@ -1,0 +1,72 @@
+namespace game
+{
+    using System.Collections;
+    using System.Collections.Generic;
+    using UnityEngine;
+
+    /// <summary>
+    /// Object that can be worked on again; maxRepeatTimes of 0 means it never gets locked after
+    /// finishing.
+    /// </summary>
+    public class CRestorable : CInteractableObject
+    {
+        public int maxRepeatTimes = 0;
+        public float cooldownTime = 10f;
+        
+        private int timesRepeated = 0;
+
+        private CTimeBar timebar;
+
+        private void Reset() {
+
+            stages = new List<Stage>() {
+                new Stage() {
+                    RequiredWorkers = new List<RequiredWorker>() {
+                        new RequiredWorker() {
+                            workerType = E_PEOPLE_TYPE.E_WORKER,
+                            Animation = "search"
+                        }
+                    }, WorkTime = 3f
+                }
+            };
+        }
+
+        protected new void Awake()
+        {
+            base.Awake();
+            timebar = GetComponentInChildren<CTimeBar>();
+        }
+
+        protected override void OnObjectStagesComplete()
+        {
+            if (maxRepeatTimes == 0)
+            {
+                return;
+            }
+            // The counter goes up only while it is above the limit; otherwise the object gets
+            // locked.
+            if (maxRepeatTimes < timesRepeated)
+            {
+                timesRepeated++;
+
+            }
+            else
+            {
+                InteractionDisabled = true;
+            }
+        }
+
+        /// <summary>
+        /// Locks the object while the time bar fills, then resets it to stage 0.
+        /// </summary>
+        private IEnumerator HandleCooldown()
+        {
+            InteractionDisabled = true;
+            timebar.StartFilling(cooldownTime);
+            // With no positive cooldown the reset runs in the same frame.
+            if(cooldownTime > 0)
+                yield return new WaitForSeconds(cooldownTime);
+            ResetObject();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace game {
+	[Serializable]
+	public class XmlSerializableDictionaryStringInt : XmlSerializableDictionary<string, int> {
+	}
+}

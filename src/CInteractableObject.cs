@@ -105,12 +105,15 @@ namespace game
                 if (transform.Find("Resource"))
                     res = transform.Find("Resource").GetComponent<CBuildingResource>();
             _collider = GetComponent<Collider2D>();
-
-            Debug.LogError("Missing HitImage for CInteractableObject. GameObject: " + gameObject.name);
+            mainImage = GetComponentInChildren<Interactable.HitImage>();
+            if (!mainImage)
+                Debug.LogError("Missing HitImage for CInteractableObject. GameObject: " + gameObject.name);
         }
 
         public virtual void OnLevelStart()
         {
+            // Its place is a new leaf of the road, hung from the nearest waypoint.
+            PlacePos = CWaypoints.Instance.AddLeaf(CWaypoints.Instance.GetNearest(transform.position), transform.position);
             if(res == null)
                 res = Instantiate(CLevelController.Instance.defaultBuildingResource, transform, false);
 
@@ -279,6 +282,8 @@ namespace game
 
 
             HideMarker();
+            if (CurrentStage.StageSprite)
+                mainImage.GetComponent<SpriteRenderer>().sprite = CurrentStage.StageSprite;
             CurrentStage.interaction.EndInteraction.Invoke();
 
             // Stage events and reset run before the index moves, because they read CurrentStage.

@@ -39,15 +39,12 @@ namespace game
 
         protected override void OnObjectStagesComplete()
         {
-            if (maxRepeatTimes == 0)
+            // Each round counts; while no limit is set or rounds are left it cools down and
+            // resets, otherwise the object gets locked.
+            timesRepeated++;
+            if (maxRepeatTimes == 0 || timesRepeated < maxRepeatTimes)
             {
-                return;
-            }
-            // The counter goes up only while it is above the limit; otherwise the object gets
-            // locked.
-            if (maxRepeatTimes < timesRepeated)
-            {
-                timesRepeated++;
+                StartCoroutine(HandleCooldown());
 
             }
             else

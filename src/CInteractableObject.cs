@@ -93,6 +93,8 @@ namespace game
         protected CBuildingResource res;
         [HideInInspector]
         public BubbleInfoEvent OnBubbleInfoUpdate = new BubbleInfoEvent();
+        [HideInInspector]
+        public UnityEvent<Interactable.EventInfo> OnStateChange = new UnityEvent<Interactable.EventInfo>();
         protected int workersOffsetIndex;
 
         private readonly List<Point> placePoses = new List<Point>();
@@ -283,6 +285,7 @@ namespace game
 
             // Stage events and reset run before the index moves, because they read CurrentStage.
             MoveToNextStage();
+            OnStateChange.Invoke(new Interactable.EventInfo());
         }
 
         public virtual void MoveToNextStage(int inc = 1)

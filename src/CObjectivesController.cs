@@ -36,7 +36,7 @@ namespace game {
 				return;
 
 			objectives = CLevelConfig.Instance.objectives;
-			InteractableObject[] objects = FindObjectsOfType<InteractableObject>();
+			CInteractableObject[] objects = FindObjectsOfType<CInteractableObject>();
 
 			foreach (CObective item in objectives) {
 				item.dict_text = "        " + TextReplaceController.GetTextByKey(item.dict_text);
@@ -47,12 +47,12 @@ namespace game {
 					item.need_count = 0;
 
 					if (item.object_name != string.Empty) {
-						foreach (InteractableObject obj in objects)
+						foreach (CInteractableObject obj in objects)
 							if (obj.Name == item.object_name)
 								item.need_count++;
 					} else {
-						foreach (InteractableObject obj in objects)
-						foreach (State state in obj.GetComponent<StateController>().States)
+						foreach (CInteractableObject obj in objects)
+						foreach (Stage state in obj.Stages)
 							item.need_count += state.Incom.Resources[item.inventory_name];
 					}
 				}

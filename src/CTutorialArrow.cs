@@ -16,7 +16,7 @@ namespace game
         Button tipButton;
         string tipObjectName;
         GameObject tipObject;
-        Interactable.InteractableObject universalObject;
+        CInteractableObject universalObject;
         bool isUniversalObject;
         bool isShow;
         CTutorialHint parent;

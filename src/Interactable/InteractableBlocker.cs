@@ -14,22 +14,22 @@ namespace Interactable
         [SerializeField]
         private Sprite blockSprite;
         [SerializeField]
-        protected List<InteractableObject> Blockers;
+        protected List<CInteractableObject> Blockers;
 
-        protected InteractableObject Self;
+        protected CInteractableObject Self;
         protected Text text;
         protected ResourceList NeedRes = new ResourceList();
 
         public override void OnStartObject()
         {
-            Self = GetComponent<InteractableObject>();
-            foreach (InteractableObject compo in Blockers)
+            Self = GetComponent<CInteractableObject>();
+            foreach (CInteractableObject compo in Blockers)
             {
                 // The need is the sum of every blocker's income, and it is added to this object's
                 // price.
-                NeedRes.AddResourceList(compo.CurrentState.Incom.Resources);
+                NeedRes.AddResourceList(compo.CurrentStage.Incom.Resources);
             }
-            Self.CurrentState.Price.Resources.AddResourceList(NeedRes);
+            Self.CurrentStage.Price.Resources.AddResourceList(NeedRes);
             text = GetComponentInChildren<Text>();
             // Adding a zero count registers the item type so the inventory counter can show it.
             CLevelController.Instance.AddResource(new ResourceList(new KeyValuePair<Sprite, int>(NeedRes.GetFirstResource(), 0)));
@@ -54,7 +54,7 @@ namespace Interactable
             if (Blockers.Count <= inventoryCount)
             {
                 CLevelController.Instance.OnResourceCountChange.RemoveListener(BlockCheck);
-                Self.CurrentState.Price.SpecialRequirementsSprite = null;
+                Self.CurrentStage.Price.SpecialRequirementsSprite = null;
                 text.transform.parent.gameObject.SetActive(false);
                 transform.Find("icon").gameObject.SetActive(true);
                 transform.Find("GoldFX").gameObject.SetActive(true);

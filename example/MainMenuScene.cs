@@ -1,0 +1,9 @@
+namespace Example
+{
+    public static class MainMenuScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Example
+{
+    public static class MapScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace game
+{
+    public class CSceneManager : MonoBehaviour
+    {
+        public static CSceneManager Instance;
+        public void moveToScene(string sceneName, bool isAsync) { throw new System.NotImplementedException(); }
+    }
+}

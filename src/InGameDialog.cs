@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace game
+{
+    public class InGameDialog : MonoBehaviour
+    {
+        public void StartInGameDialog(CDialog dialog) { throw new System.NotImplementedException(); }
+    }
+}

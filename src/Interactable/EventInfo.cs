@@ -1,0 +1,9 @@
+namespace Interactable
+{
+    /// <summary>
+    /// Passed with a stage change.
+    /// </summary>
+    public class EventInfo
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace game
+{
+    public class WorkerController : MonoBehaviour
+    {
+    }
+}

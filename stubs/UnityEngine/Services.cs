@@ -1,0 +1,179 @@
+// Stand-in for the Unity engine: time, input, logging, application, preferences, resources, assets and the
+// components that keep their state only (there is no renderer, physics, audio or particle engine behind them).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime, unscaledDeltaTime, time, timeScale = 1;
+        public static int frameCount;
+    }
+
+    public static class Input
+    {
+        public static Vector3 mousePosition;
+        static readonly HashSet<int> held = new HashSet<int>();
+        internal static readonly HashSet<int> up = new HashSet<int>();
+
+        public static bool GetMouseButton(int button) => held.Contains(button);
+        public static bool GetMouseButtonUp(int button) => up.Contains(button);
+
+        /// <summary>Stand-in only: the host holds or releases a mouse button.</summary>
+        public static void SetButton(int button, bool isHeld)
+        {
+            if (isHeld)
+                held.Add(button);
+            else
+                held.Remove(button);
+        }
+
+        /// <summary>Stand-in only: the button counts as released until the end of the frame.</summary>
+        public static void SetButtonUp(int button) => up.Add(button);
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) => Console.WriteLine(message);
+        public static void LogError(object message) => Console.WriteLine(message);
+        public static void LogException(Exception e) => Console.WriteLine(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace?.Split('\n')[0]);
+    }
+
+    public static class Application
+    {
+        public static string productName = "Program";
+        public static string persistentDataPath =
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), productName);
+        public static bool isPlaying = true;
+
+        public static void Quit() => isPlaying = false;
+    }
+
+    /// <summary>Kept in memory for the run.</summary>
+    public static class PlayerPrefs
+    {
+        static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        public static void SetString(string key, string value) => values[key] = value;
+        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out string v) ? v : defaultValue;
+    }
+
+    /// <summary>Loads from the Resources folder beside the program.</summary>
+    public static class Resources
+    {
+        public static T Load<T>(string path) where T : Object
+        {
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            file = new[] { file, file + ".txt", file + ".xml" }.FirstOrDefault(File.Exists);
+            return typeof(T) == typeof(TextAsset) && file != null ? (T)(Object)new TextAsset(File.ReadAllText(file)) { name = path } : null;
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text { get; }
+        public TextAsset(string text) => this.text = text;
+    }
+
+    public enum CursorMode { Auto, ForceSoftware }
+
+    public static class Cursor
+    {
+        /// <summary>Stand-in only: the texture last set.</summary>
+        public static Texture2D texture;
+        public static void SetCursor(Texture2D cursor, Vector2 hotspot, CursorMode mode) => texture = cursor;
+    }
+
+    public class Texture2D : Object
+    {
+        public int width, height;
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class Sprite : Object
+    {
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
+            new Sprite { rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
+    }
+
+    public class AudioClip : Object
+    {
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) => new AudioClip { name = name };
+    }
+
+    public class Camera : Behaviour
+    {
+        public static Camera main => Object.FindObjectOfType<Camera>();
+
+        /// <summary>Orthographic, one screen unit to one world unit.</summary>
+        public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z), new Vector3(0, 0, 1));
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset;
+        public Vector2 size = Vector2.one;
+        public Bounds bounds => new Bounds(transform.position + (Vector3)offset, Vector3.Scale(transform.lossyScale, size));
+    }
+
+    public class BoxCollider2D : Collider2D { }
+    public class PolygonCollider2D : Collider2D { }
+
+    public class SpriteRenderer : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+
+    public class SpriteMask : Behaviour
+    {
+        public Sprite sprite;
+        public float alphaCutoff = 0.5f;
+    }
+
+    public class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1;
+        public bool loop;
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = clip;
+        public void Stop() => isPlaying = false;
+    }
+
+    public class Canvas : Behaviour
+    {
+        public int sortingOrder;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+
+        /// <summary>Stand-in only: the host gives the builder of a scene's objects.</summary>
+        public static void Register(string name, Action build) => builders[name] = build;
+
+        /// <summary>Swaps the scene at the end of the frame.</summary>
+        public static void LoadScene(string sceneName)
+        {
+            if (builders.ContainsKey(sceneName))
+                PlayerLoop.pendingScene = sceneName;
+            else
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+        }
+    }
+}

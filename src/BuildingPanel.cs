@@ -30,12 +30,12 @@ namespace game
         public void ShowPanel(List<BubbleInfo> infos, IBuildingPanelUser user)
         {
             this.user = user;
+            panel.Open();
             for (int i = 0; i < infos.Count; i++)
             {
                 options[i].GetComponent<Image>().sprite = infos[i].specialSprite;
                 options[i].GetComponentInChildren<Text>().text = infos[i].name + ": " + CBubble.Describe(infos[i].incomRes);
             }
-            panel.Open();
         }
     }
 }

@@ -11,7 +11,7 @@ namespace game
         [SerializeField]
         private E_PEOPLE_TYPE type = E_PEOPLE_TYPE.E_WORKER;
         [SerializeField]
-        private float speed = 4f;
+        private float speed = 6f;
         // Not yet in the work force.
         public bool isInactive;
 

@@ -13,6 +13,7 @@ public class LevelTests
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "level_tests");
         Host.Start();
+        GameController.Current_level_number = 1;
         Host.Scene("level_1");
         Host.Wait(0.2f);
     }

@@ -94,7 +94,7 @@ namespace game {
 			if (!Directory.Exists(document_path))
 				Directory.CreateDirectory(document_path);
 
-			string file = '\\' + button.name + ".mp3";
+			string file = Path.DirectorySeparatorChar + button.name + ".mp3";
 
 			// Existing files are not overwritten, and nothing is copied when the source is absent.
 			if (!File.Exists(document_path + file))

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+namespace game {
+	/// <summary>
+	/// Game-wide state: the current level, the cheat and edition switches, the cursor.
+	/// </summary>
+	public static class GameController {
+		public static int Current_level_number = 1;
+		public static bool isMapCheats;
+		public static bool isGamePlayCheats;
+		// The collector's edition.
+		public static bool isCollectorMode = true;
+
+		// One texture per CURSOR_TYPE, in its order.
+		private static Texture2D[] cursors;
+
+		/// <summary>
+		/// Sets the cursor of that type, or the system cursor when the profile asks for it.
+		/// </summary>
+		public static void setCursor(CURSOR_TYPE type) {
+			if (cursors == null)
+				cursors = new[] { CURSOR_TYPE.HIT_CURSOR, CURSOR_TYPE.CLICK_CURSOR, CURSOR_TYPE.GAME_CURSOR }
+					.Select(t => Resources.Load<Texture2D>(t.ToString())).ToArray();
+			bool system = CProfileManager.getCommonProperty("isSystemCursor") == 1;
+			Cursor.SetCursor(system ? null : cursors[(int)type], Vector2.zero, CursorMode.Auto);
+		}
+	}
+}

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 namespace game {
@@ -11,16 +12,14 @@ namespace game {
 		// The collector's edition.
 		public static bool isCollectorMode = true;
 
-		// One texture per CURSOR_TYPE, in its order.
-		private static Texture2D[] cursors;
+		// One texture per CURSOR_TYPE, named after it.
+		private static readonly Texture2D[] cursors = new[] { "hit", "click", "game" }
+			.Select(name => new Texture2D(32, 32) { name = name + "_cursor" }).ToArray();
 
 		/// <summary>
 		/// Sets the cursor of that type, or the system cursor when the profile asks for it.
 		/// </summary>
 		public static void setCursor(CURSOR_TYPE type) {
-			if (cursors == null)
-				cursors = new[] { CURSOR_TYPE.HIT_CURSOR, CURSOR_TYPE.CLICK_CURSOR, CURSOR_TYPE.GAME_CURSOR }
-					.Select(t => Resources.Load<Texture2D>(t.ToString())).ToArray();
 			bool system = CProfileManager.getCommonProperty("isSystemCursor") == 1;
 			Cursor.SetCursor(system ? null : cursors[(int)type], Vector2.zero, CursorMode.Auto);
 		}

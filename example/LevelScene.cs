@@ -115,7 +115,7 @@ namespace Example
             bar.AddComponent<CMaskTimeBar>();
             well.Stages[0].interaction.StartInteraction.AddListener(t => shield.EnableShield(true));
             well.Stages[0].interaction.EndInteraction.AddListener(() => shield.EnableShield(false));
-            var portal = Obj<InteractableClicker>("portal", 22, 2, St("portal_0", 3, null, null, 0), St("portal_1", 2, null, null, 0));
+            var portal = Obj<InteractableClicker>("portal", 22, 2, St("portal_0", 3, null, null, 0, "portal_open"), St("portal_1", 2, null, null, 0));
             B.Go("ClickFX", portal.transform).AddComponent<ParticleSystem>();
             portal.Stages[0].interaction.EndInteraction.AddListener(teleport.TeleportAwayNow);
             portal.Stages[1].interaction.EndInteraction.AddListener(teleport.TeleportInGame);

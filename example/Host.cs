@@ -120,7 +120,7 @@ namespace Example
                     line += " \"" + label.text + "\"";
                 SpriteRenderer renderer = t.GetComponent<SpriteRenderer>();
                 Image image = t.GetComponent<Image>();
-                Sprite sprite = renderer && renderer.enabled ? renderer.sprite : image && image.enabled ? image.sprite : null;
+                Sprite sprite = renderer && renderer.enabled && renderer.color.a > 0 ? renderer.sprite : image && image.enabled ? image.sprite : null;
                 if (sprite)
                     line += " [" + sprite.name + "]";
                 Button button = t.GetComponent<Button>();

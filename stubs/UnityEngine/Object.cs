@@ -84,7 +84,13 @@ namespace UnityEngine
                 PlayerLoop.Activation(this, !was);
         }
 
-        public static GameObject Find(string name) => PlayerLoop.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        /// <summary>An active object by name, or by a path of names from one.</summary>
+        public static GameObject Find(string name)
+        {
+            string[] path = name.Split('/', 2);
+            return PlayerLoop.objects.Where(g => g.name == path[0] && g.activeInHierarchy)
+                .Select(g => path.Length > 1 ? g.transform.Find(path[1])?.gameObject : g).FirstOrDefault(g => g && g.activeInHierarchy);
+        }
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 

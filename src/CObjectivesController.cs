@@ -62,6 +62,7 @@ namespace game {
 			}
 
 			CLevelController.Instance.OnResourceCountChange.AddListener(UpdateReadyInfo);
+			CLevelController.Instance.OnObjectStateChange.AddListener(UpdateReadyInfo);
 
 			for (int i = 0; i < objectives_text.Count; i++)
 				objectives_text[i].text = string.Empty;

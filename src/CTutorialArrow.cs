@@ -53,14 +53,13 @@ namespace game
                         tipButton = button;
                     }
                 }
-                tipObject = tipButton.gameObject;
                 if (!tipButton)
                 {
                     parent.ArowDeactiv();
                 }
                 else
                 {
-                    tipButton.onClick.AddListener(() => { DecreaseStopCount(); });
+                    tipObject = tipButton.gameObject;
                 }
             }
 

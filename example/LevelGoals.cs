@@ -16,15 +16,15 @@ namespace Example
         public static void Build(CLevelController level, CLevelConfig config)
         {
             Sprite key = B.Sprite("key");
-            CObstacle chest = Obstacle("chest_1", "chest", 3, -2, key), chest2 = Obstacle("chest_2", "chest", 5, -2, key);
-            CObstacle gate = Obstacle("gate", "gate", 7, 0, B.Sprite("gold"));
+            CObstacle chest = Obstacle("chest_1", "chest", -2, 2, key), chest2 = Obstacle("chest_2", "chest", -2, -2, key);
+            CObstacle gate = Obstacle("gate", "gate", -4, 0, B.Sprite("gold"));
             gate.Stages[0].Price.SpecialRequirementsSprite = B.Sprite("lock");
             InteractableBlocker blocker = gate.gameObject.AddComponent<InteractableBlocker>();
             B.Set(blocker, "Blockers", new List<CInteractableObject> { chest, chest2 });
             foreach (string part in new[] { "Arrow", "fx-build-up", "icon", "GoldFX" })
                 Sprite(part, gate.transform).SetActive(false);
             B.Text("count_text", Sprite("count", gate.transform).transform);
-            Sprite("puzzle_part", null, -3, 2).AddComponent<PuzzlePart>();
+            Sprite("puzzle_part", null, 4, 4).AddComponent<PuzzlePart>();
 
             config.objectives = new List<CObective> {
                 new CObective { inventory_name = key, need_count = -1, dict_text = "goal_keys" },
@@ -52,7 +52,11 @@ namespace Example
             B.Set(level, "levelCompletePanel", complete);
             B.Go("scene_manager").AddComponent<CSceneManager>();
 
-            Button help = B.Button("help_button", ui, () => ui.GetComponent<InGameDialog>().StartInGameDialog(level.GetComponent<CDialog>()));
+            // The level's dialog tells the task; help opens it again.
+            CDialog dialog = level.GetComponent<CDialog>();
+            dialog.textKey = "level_task";
+            B.Button("dialog_close", dialog.DialogPanel.transform, dialog.DialogPanel.Close);
+            Button help = B.Button("help_button", ui, () => ui.GetComponent<InGameDialog>().StartInGameDialog(dialog));
             ui.gameObject.AddComponent<InGameDialog>();
             B.Button("pause_button", ui, () => Time.timeScale = 1 - Time.timeScale);
 
@@ -83,6 +87,7 @@ namespace Example
             }
             CTutorialHint hint3 = Hint("hint_3", "Press pause twice.", null, new TutorialArrowConfig { tipObjectName = "pause_button", stopCount = 2 });
             hint3.SkipOnEasi = true;
+            hint3.needToStart = new ResourceList(new KeyValuePair<Sprite, int>(key, 2));
             CTutorialHint hint2 = Hint("hint_2", "Read the level's task here.", hint3, new TutorialArrowConfig { tipButton = help });
             hint2.timeToEnd = 3;
             Hint("hint_1", "Open a chest: it holds a key.", hint2, new TutorialArrowConfig { universalObject = chest })

@@ -160,6 +160,7 @@ namespace Example
             B.Set(converter, "startStage", 1);
             Unit<CWorker>("worker_3", converter.transform, 0, -1).isInactive = true;
             converter.transform.Find("worker_3").gameObject.SetActive(false);
+            LevelGoals.Build(controller, config);
         }
 
         static KeyValuePair<Sprite, int> Pair(Sprite resource, int count) => new KeyValuePair<Sprite, int>(resource, count);

@@ -45,7 +45,6 @@ public class GoalsTests
     public void ObjectivesCountDownAndCompleteTheLevel()
     {
         Level();
-        Host.Click("dialog_close");
         Assert.Equal(new[] { "Level 1", "Keys to find: 2", "Chests to open: 2", "Gates to open: 1" },
             new[] { "level_number_text", "goal_1", "goal_2", "goal_3" }.Select(Text));
         Host.Click("chest_1");
@@ -76,16 +75,13 @@ public class GoalsTests
     public void TutorialHintsFollowTheirNeedsArrowsAndTime()
     {
         Level();
-        Host.Wait(1);
-        Assert.Null(Go("hint_1_panel"));
-        Host.Click("dialog_close");
         Host.Wait(0.2f);
         Assert.Equal("Open a chest: it holds a key.", Text("hint_1_text"));
         Assert.Equal(Go("chest_1").transform.position, Arrows().Single().position);
         Assert.Equal(21, Go("tutorial").GetComponent<Canvas>().sortingOrder);
-        Go("chest_1").transform.position = new Vector3(4, -3);
+        Go("chest_1").transform.position = new Vector3(-1, 3);
         Host.Wait(0.1f);
-        Assert.Equal(new Vector3(4, -3), Arrows().Single().position);
+        Assert.Equal(new Vector3(-1, 3), Arrows().Single().position);
         Host.Click("chest_1");
         Host.Wait(4);
         Assert.Empty(Arrows());
@@ -94,9 +90,16 @@ public class GoalsTests
         Host.Wait(3);
         Assert.Equal("Read the level's task here.", Text("hint_2_text"));
         Host.Click("help_button");
+        Assert.Equal("Open the gate: the chests hold its keys.", Text("dialog_text"));
         Assert.Equal(19, Go("tutorial").GetComponent<Canvas>().sortingOrder);
+        Host.Click("chest_2");
+        Host.Wait(4);
+        Host.Click("Resource(Clone)");
+        Host.Wait(4);
+        Assert.Null(Go("hint_2_panel"));
+        Assert.Null(Go("hint_3_panel"));
         Host.Click("dialog_close");
-        Host.Wait(3);
+        Host.Wait(0.2f);
         Assert.Equal("Press pause twice.", Text("hint_3_text"));
         Host.Click("pause_button");
         Assert.Single(Arrows());
@@ -109,7 +112,6 @@ public class GoalsTests
     public void TutorialOffIsRememberedAndEasySkipsItsHint()
     {
         Level();
-        Host.Click("dialog_close");
         Host.Wait(0.2f);
         Host.Click("skip_button");
         Host.Click("off_button");
@@ -117,12 +119,10 @@ public class GoalsTests
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<CTutorialArrow>());
         Assert.Equal(0, CProfileManager.getCommonProperty("isShowHint"));
         Host.Scene("level_1");
-        Host.Click("dialog_close");
         Host.Wait(1);
         Assert.Null(Go("hint_1"));
 
         Level(() => CProfileManager.CurrentProfileDifficulty = DIFFICULTY_NAMES.EASY);
-        Host.Click("dialog_close");
         Host.Wait(0.2f);
         Host.Click("hide_button");
         Assert.Null(Go("hint_1_panel"));
@@ -135,7 +135,6 @@ public class GoalsTests
     public void BlockerHoldsTheGateUntilTheKeysAreHeld()
     {
         Level();
-        Host.Click("dialog_close");
         Host.Click("gate");
         Host.Wait(1);
         Assert.Null(Go("check_mark(Clone)"));

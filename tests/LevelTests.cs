@@ -96,7 +96,7 @@ public class LevelTests
         // 10 - 2 for the mill, 2 from the tree, 2 of the mill's flat bonus.
         Assert.Equal(12, Held("wood"));
         Assert.Equal("", Host.Show("Resource(Clone)"));
-        Assert.Equal("wood 12, food 10, gold 5", Find<UnityEngine.UI.Text>("inventory").text);
+        Assert.Equal("wood 12, food 10, gold 5, key 0", Find<UnityEngine.UI.Text>("inventory").text);
     }
 
     [Fact]

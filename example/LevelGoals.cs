@@ -22,9 +22,9 @@ namespace Example
             InteractableBlocker blocker = gate.gameObject.AddComponent<InteractableBlocker>();
             B.Set(blocker, "Blockers", new List<CInteractableObject> { chest, chest2 });
             foreach (string part in new[] { "Arrow", "fx-build-up", "icon", "GoldFX" })
-                Sprite(part, gate.transform).SetActive(false);
-            B.Text("count_text", Sprite("count", gate.transform).transform);
-            Sprite("puzzle_part", null, 4, 4).AddComponent<PuzzlePart>();
+                Part(part, gate.transform).SetActive(false);
+            B.Text("count_text", Part("count", gate.transform).transform);
+            Part("puzzle_part", null, 4, 4).AddComponent<PuzzlePart>().gameObject.AddComponent<BoxCollider2D>();
 
             config.objectives = new List<CObective> {
                 new CObective { inventory_name = key, need_count = -1, dict_text = "goal_keys" },
@@ -94,11 +94,10 @@ namespace Example
                 .needToEnd = new ResourceList(new KeyValuePair<Sprite, int>(key, 1));
         }
 
-        static GameObject Sprite(string name, Transform parent, float x = 0, float y = 0)
+        static GameObject Part(string name, Transform parent, float x = 0, float y = 0)
         {
             GameObject go = B.Go(name, parent, x, y);
             go.AddComponent<SpriteRenderer>().sprite = B.Sprite(name);
-            go.AddComponent<BoxCollider2D>();
             return go;
         }
 
@@ -107,7 +106,7 @@ namespace Example
         {
             GameObject go = B.Go(name, null, x, y);
             go.AddComponent<BoxCollider2D>();
-            Sprite("main_image", go.transform).AddComponent<HitImage>().GetComponent<SpriteRenderer>().sprite = B.Sprite(kind);
+            Part("main_image", go.transform).AddComponent<HitImage>().GetComponent<SpriteRenderer>().sprite = B.Sprite(kind);
             CObstacle obj = go.AddComponent<CObstacle>();
             obj.Name = kind;
             B.Set(obj, "nameTitle", kind);

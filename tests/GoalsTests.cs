@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Example;
 using game;
 using UnityEngine;
@@ -13,8 +12,7 @@ public class GoalsTests
     // A level with a new profile in a folder of its own, its opening dialog open.
     static void Level(Action beforeLoad = null)
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "goals-" + Guid.NewGuid());
-        typeof(CProfileManager).GetField("profile", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Fresh.Profile();
         Time.timeScale = 1;
         GameController.Current_level_number = 1;
         beforeLoad?.Invoke();
@@ -162,7 +160,7 @@ public class GoalsTests
         Host.Wait(4);
         Assert.Null(Go("new_puzzle_panel"));
         Assert.Equal(1, CProfileManager.getProperty("Owl (1)"));
-        typeof(CProfileManager).GetField("profile", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Fresh.Profile(reload: true);
         Host.Scene("level_1");
         Assert.Null(Go("puzzle_part"));
     }

@@ -9,7 +9,7 @@ using Xunit;
 
 public class GoalsTests
 {
-    // A level with a new profile in a folder of its own, its opening dialog open.
+    // A level with a new profile in a folder of its own.
     static void Level(Action beforeLoad = null)
     {
         Fresh.Profile();

@@ -46,7 +46,7 @@ namespace UnityEngine
     {
         public static string productName = "Program";
         public static string persistentDataPath =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), productName);
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), productName);
         public static bool isPlaying = true;
 
         public static void Quit() => isPlaying = false;

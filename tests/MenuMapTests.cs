@@ -136,4 +136,36 @@ public class MenuMapTests
         Assert.Equal(("menu_theme", true, 0.5f), (music.clip.name, music.isPlaying, music.volume));
         Environment.SetEnvironmentVariable("HOME", oldHome);
     }
+
+    [Fact]
+    public void WholeLoopKeepsTheMedals()
+    {
+        Fresh.Profile();
+        Host.Start();
+        Host.Click("standart_map");
+        // Where the opening cartoon, not in this code, would lead.
+        Host.Scene("MapScene");
+        Host.Click("level_1");
+        Host.Wait(0.1f);
+        Host.Click("chest_1");
+        Host.Click("chest_2");
+        Host.Wait(6);
+        Host.Click("Resource(Clone)");
+        Host.Wait(3);
+        Host.Click("Resource(Clone)");
+        Host.Wait(4);
+        Host.Click("gate");
+        Host.Wait(20);
+        Host.Click("to_map_button");
+        Host.Wait(0.1f);
+        string levels = "level_1: [level_3_stars] (button)\nstar_1: [star]\nstar_2: [star]\nstar_3: [star]\nlevel_2: [level_open] (button)\n";
+        Assert.Contains(levels, Host.Show("StandartLevels"));
+
+        // Started again: the saved profile is read back.
+        Fresh.Profile(reload: true);
+        Host.Start();
+        Host.Click("standart_map");
+        Host.Wait(0.1f);
+        Assert.Contains(levels, Host.Show("StandartLevels"));
+    }
 }

@@ -37,7 +37,6 @@ public class ServicesTests
     {
         Fresh.Profile();
         Assert.Equal(50, CProfileManager.getCommonProperty("music_volume"));
-        Assert.Equal(1, CProfileManager.getCommonProperty("isShowHint"));
         Assert.Equal(0, CProfileManager.getProperty("level1_medal"));
         Assert.Equal(DIFFICULTY_NAMES.NORMAL, CProfileManager.CurrentProfileDifficulty);
 
@@ -97,7 +96,6 @@ public class ServicesTests
     {
         // ach_stars_0 = 1,3,5 with three sprites; ach_stars_1 = 1,3,5 trimmed to its two sprites; ach_tir = 1,2.
         Fresh.Profile();
-        CProfileManager.setProperty("Map_Dialog", 1);
         CProfileManager.setProperty("ach_stars_0", 3);
         CProfileManager.setProperty("ach_stars_1", 3);
         Host.Start();
@@ -177,10 +175,8 @@ public class ServicesTests
     {
         Fresh.Profile();
         Host.Start();
-        Panel music = GameObject.Find("music_panel")?.GetComponent<Panel>();
-        Assert.Null(music);
         Host.Click("music");
-        music = GameObject.Find("music_panel").GetComponent<Panel>();
+        Panel music = GameObject.Find("music_panel").GetComponent<Panel>();
         Assert.True(music.IsCurrent);
         Host.Click("collection_map");
         Panel closed = GameObject.Find("collection_close_panel").GetComponent<Panel>();

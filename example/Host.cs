@@ -45,8 +45,27 @@ namespace Example
         public static void Scene(string name)
         {
             SceneManager.LoadScene(name);
-            PlayerLoop.Frame(PlayerLoop.step);
-            PlayerLoop.Frame(PlayerLoop.step);
+            Step();
+        }
+
+        /// <summary>One frame, and one more when it swapped the scene, so that the new scene has started.</summary>
+        static void Step()
+        {
+            if (PlayerLoop.Frame(PlayerLoop.step))
+                PlayerLoop.Frame(PlayerLoop.step);
+        }
+
+        /// <summary>As Unity's event system does, an exception in a pointer callback is logged and the game goes on.</summary>
+        static void Safe(UnityEngine.Events.UnityEvent e)
+        {
+            try
+            {
+                e.Invoke();
+            }
+            catch (Exception x)
+            {
+                Debug.LogException(x);
+            }
         }
 
         /// <summary>A left click: OnMouseDown, OnMouseUp, the click entries of its EventTrigger, a Button's onClick.</summary>
@@ -60,8 +79,8 @@ namespace Example
             Raise(go, EventTriggerType.PointerClick);
             Button button = go.GetComponent<Button>();
             if (button && button.interactable && button.enabled)
-                button.onClick.Invoke();
-            PlayerLoop.Frame(PlayerLoop.step);
+                Safe(button.onClick);
+            Step();
         }
 
         /// <summary>A right click: the right button released this frame, and OnMouseOver.</summary>
@@ -72,7 +91,7 @@ namespace Example
                 return;
             Input.SetButtonUp(1);
             go.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
-            PlayerLoop.Frame(PlayerLoop.step);
+            Step();
         }
 
         public static void Hover(string name) => Pointer(name, "OnMouseEnter", EventTriggerType.PointerEnter);
@@ -86,7 +105,7 @@ namespace Example
                 return;
             go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
             Raise(go, type);
-            PlayerLoop.Frame(PlayerLoop.step);
+            Step();
         }
 
         static GameObject Target(string name)
@@ -104,7 +123,7 @@ namespace Example
             EventTrigger trigger = go.GetComponent<EventTrigger>();
             if (trigger)
                 foreach (EventTrigger.Entry e in trigger.triggers.Where(e => e.eventID == type).ToList())
-                    e.callback.Invoke();
+                    Safe(e.callback);
         }
 
         /// <summary>What the screen shows: each active object with a text, a visible sprite or a button.</summary>

@@ -23,7 +23,7 @@ namespace game {
 
 
 		private void Awake() {
-			document_path = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+			document_path = Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify);
 			// Export goes to a productName_OST folder under the user's personal folder, created on
 			// load.
 			SaveText.GetComponent<Text>().text =

@@ -49,7 +49,8 @@ namespace UnityEngine
                 Frame(step);
         }
 
-        public static void Frame(float dt)
+        /// <summary>Runs one frame; true when it ended with a scene swap.</summary>
+        public static bool Frame(float dt)
         {
             Time.frameCount++;
             Time.unscaledDeltaTime = dt;
@@ -81,8 +82,10 @@ namespace UnityEngine
             }
             Input.up.Clear();
             UI.LayoutRebuilder.pending.Clear();
-            if (pendingScene != null)
-                SwapScene();
+            if (pendingScene == null)
+                return false;
+            SwapScene();
+            return true;
         }
 
         static IEnumerable<Behaviour> Live() =>

@@ -108,7 +108,6 @@ public class MenuMapTests
     {
         Fresh.Profile();
         string home = Directory.CreateTempSubdirectory().FullName, ost = Path.Combine(home, "Documents", "Program_OST");
-        Directory.CreateDirectory(Path.Combine(home, "Documents"));
         string oldHome = Environment.GetEnvironmentVariable("HOME");
         Environment.SetEnvironmentVariable("HOME", home);
         Host.Start();

@@ -108,7 +108,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
 
@@ -130,20 +129,11 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Subtree(includeInactive).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-                if (t.GetComponent<T>() is T c && (c as Object))
-                    return c;
-            return default;
-        }
 
         public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
             gameObject.SendMessage(methodName, options);

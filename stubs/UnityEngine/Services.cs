@@ -16,20 +16,11 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        static readonly HashSet<int> held = new HashSet<int>();
         internal static readonly HashSet<int> up = new HashSet<int>();
 
-        public static bool GetMouseButton(int button) => held.Contains(button);
+        // The host holds no button down.
+        public static bool GetMouseButton(int button) => false;
         public static bool GetMouseButtonUp(int button) => up.Contains(button);
-
-        /// <summary>Stand-in only: the host holds or releases a mouse button.</summary>
-        public static void SetButton(int button, bool isHeld)
-        {
-            if (isHeld)
-                held.Add(button);
-            else
-                held.Remove(button);
-        }
 
         /// <summary>Stand-in only: the button counts as released until the end of the frame.</summary>
         public static void SetButtonUp(int button) => up.Add(button);
@@ -111,14 +102,13 @@ namespace UnityEngine
         public static Camera main => Object.FindObjectOfType<Camera>();
 
         /// <summary>Orthographic, one screen unit to one world unit.</summary>
-        public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z), new Vector3(0, 0, 1));
+        public Ray ScreenPointToRay(Vector3 p) => new Ray(new Vector3(p.x, p.y, transform.position.z));
     }
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
         public Vector2 size = Vector2.one;
-        public Bounds bounds => new Bounds(transform.position + (Vector3)offset, Vector3.Scale(transform.lossyScale, size));
+        public Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size));
     }
 
     public class BoxCollider2D : Collider2D { }
@@ -146,7 +136,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = clip;
         public void Stop() => isPlaying = false;

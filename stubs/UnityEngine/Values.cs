@@ -38,7 +38,6 @@ namespace UnityEngine
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-        public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
@@ -116,8 +115,8 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        public Vector3 origin;
+        public Ray(Vector3 origin) => this.origin = origin;
     }
 
     public static class Mathf
@@ -130,7 +129,6 @@ namespace UnityEngine
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Clamp(float v, float min, float max) => Math.Max(min, Math.Min(max, v));
         public static float Clamp01(float v) => Clamp(v, 0, 1);
-        public static int RoundToInt(float f) => (int)Math.Round(f);
     }
 
     public static class Random

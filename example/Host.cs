@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using game;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -19,7 +20,8 @@ namespace Example
             SceneManager.Register("MapScene", MapScene.Build);
             foreach (int i in Enumerable.Range(1, 200).Concat(Enumerable.Range(1001, 15)))
                 SceneManager.Register("level_" + i, LevelScene.Build);
-            Scene("MainMenuScene");
+            SceneManager.LoadScene("MainMenuScene");
+            Step();
         }
 
         /// <summary>Runs one typed command; false when it is not one.</summary>
@@ -42,9 +44,10 @@ namespace Example
             return false;
         }
 
+        /// <summary>Moves as the game's buttons do, so that a level_N scene plays level N.</summary>
         public static void Scene(string name)
         {
-            SceneManager.LoadScene(name);
+            CSceneManager.Instance.moveToScene(name, false);
             Step();
         }
 

@@ -36,6 +36,7 @@ namespace Example
             GameObject level = B.Go("level");
             CLevelController controller = level.AddComponent<CLevelController>();
             GameObject puzzle = B.Ui("new_puzzle_panel", level.transform);
+            B.Image(puzzle, "puzzle_piece");
             B.Text("first_text", puzzle.transform, "first puzzle piece").gameObject.SetActive(false);
             puzzle.SetActive(false);
             Panel dialogPanel = B.Ui("dialog_panel", level.transform).AddComponent<Panel>();

@@ -56,6 +56,7 @@ namespace Example
                 copy = B.Button("ost_" + i, panel.transform, () => player.copyFile(copy));
             }
             player.SaveText = B.Text("save_text", panel.transform).gameObject;
+            B.Button("open_folder", panel.transform, player.goToFolder);
             B.Button("music_close", panel.transform, panel.Close);
         }
 

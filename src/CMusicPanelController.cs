@@ -85,7 +85,7 @@ namespace game {
 			if (!Directory.Exists(document_path))
 				Directory.CreateDirectory(document_path);
 
-			Process.Start(document_path);
+			Process.Start(new ProcessStartInfo(document_path) { UseShellExecute = true });
 		}
 
 		public void copyFile(Button button) {

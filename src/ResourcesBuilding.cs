@@ -78,6 +78,9 @@ namespace game
                 // interacts.
                 while (!isResoursesFlag)
                 {
+                    // An upgrade that ends meanwhile hides the marker: it shows again.
+                    if (!res.gameObject.activeSelf)
+                        res.EnableRes(true);
                     yield return null;
                 }
                 isResoursesFlag = false;

@@ -14,7 +14,6 @@ public class GoalsTests
     {
         Fresh.Profile();
         Time.timeScale = 1;
-        GameController.Current_level_number = 1;
         beforeLoad?.Invoke();
         Host.Start();
         Host.Scene("level_1");

@@ -11,9 +11,8 @@ public class LevelTests
 {
     public LevelTests()
     {
-        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "level_tests");
+        Fresh.Profile();
         Host.Start();
-        GameController.Current_level_number = 1;
         Host.Scene("level_1");
         Host.Wait(0.2f);
     }
@@ -185,6 +184,19 @@ public class LevelTests
         Host.Wait(4);
         Assert.True(Active("converter/main_image/conv_5"));
         Assert.False(Find<CWorker>("worker_3").isInactive);
+    }
+
+    [Fact]
+    public void FarmUpgradedWhileItsCropWaitsGoesOnProducing()
+    {
+        Host.Click("farm");
+        Host.Wait(8);
+        Collect();
+        // The upgrade ends while the next crop waits: its marker shows again and pays the raised output.
+        Host.Click("farm");
+        Host.Wait(15);
+        Collect();
+        Assert.Equal(15, Held("food"));
     }
 
     [Fact]

@@ -107,9 +107,7 @@ public class MenuMapTests
     public void MusicPanelPlaysAndExportsTracks()
     {
         Fresh.Profile();
-        string home = Directory.CreateTempSubdirectory().FullName, ost = Path.Combine(home, "Documents", "Program_OST");
-        string oldHome = Environment.GetEnvironmentVariable("HOME");
-        Environment.SetEnvironmentVariable("HOME", home);
+        string ost = Path.Combine(Fresh.Home, "Documents", "Program_OST");
         Host.Start();
         AudioSource music = GameObject.Find("scene_music").GetComponent<AudioSource>();
         Host.Click("music");
@@ -133,7 +131,6 @@ public class MenuMapTests
 
         Host.Click("music_close");
         Assert.Equal(("menu_theme", true, 0.5f), (music.clip.name, music.isPlaying, music.volume));
-        Environment.SetEnvironmentVariable("HOME", oldHome);
     }
 
     [Fact]

@@ -11,11 +11,21 @@ using Xunit;
 /// <summary>The player's profile in a temporary folder, as the game would find it at a start.</summary>
 static class Fresh
 {
+    /// <summary>One temporary home for the run: the profiles and the music export go there, not into the real home.</summary>
+    public static readonly string Home = Directory.CreateTempSubdirectory().FullName;
+
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void UseHome()
+    {
+        System.Environment.SetEnvironmentVariable("HOME", Home);
+        System.AppDomain.CurrentDomain.ProcessExit += (s, e) => Directory.Delete(Home, true);
+    }
+
     /// <summary>A new folder and so a new profile; with <paramref name="reload"/>, the same folder read again.</summary>
     public static void Profile(bool reload = false)
     {
         if (!reload)
-            Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+            Application.persistentDataPath = Directory.CreateDirectory(Path.Combine(Home, Path.GetRandomFileName())).FullName;
         typeof(CProfileManager).GetField("profile", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 

@@ -10,7 +10,11 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
-    public abstract class UnityEventBase { }
+    public abstract class UnityEventBase
+    {
+        // A listener whose target is a destroyed object is skipped.
+        protected static bool Live(Delegate call) => !(call.Target is Object o) || o;
+    }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
@@ -22,7 +26,8 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToList())
-                call();
+                if (Live(call))
+                    call();
         }
     }
 
@@ -36,7 +41,8 @@ namespace UnityEngine.Events
         public void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in calls.ToList())
-                call(arg0);
+                if (Live(call))
+                    call(arg0);
         }
     }
 }

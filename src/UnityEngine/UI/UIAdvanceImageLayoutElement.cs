@@ -17,8 +17,8 @@ namespace UnityEngine.UI
         [NonSerialized]
         private Image m_Image;
 
-        [SerializeField] private readonly float maximalWidth;
-        [SerializeField] private readonly float maximalHeght;
+        [SerializeField] private float maximalWidth;
+        [SerializeField] private float maximalHeght;
 
         private Image image
         {

@@ -17,8 +17,8 @@ namespace UnityEngine.UI
         [NonSerialized]
         private Text m_Text;
 
-        [SerializeField] private readonly float minimalWidth;
-        [SerializeField] private readonly float minimalHeght;
+        [SerializeField] private float minimalWidth;
+        [SerializeField] private float minimalHeght;
 
         private Text text
         {

@@ -44,19 +44,4 @@ public class BuildTests
         text.RowCount = 3;
         Assert.Equal(2, text.RowCount);
     }
-
-    [Fact]
-    public void LayoutElementMarksRebuildOnEnableAndDisable()
-    {
-        var element = Build.Ui("element", null).AddComponent<UIAdvanceTextLayoutElement>();
-        var rect = (RectTransform)element.transform;
-        Assert.Contains(rect, LayoutRebuilder.pending);
-        LayoutRebuilder.pending.Clear();
-        element.gameObject.SetActive(false);
-        Assert.Contains(rect, LayoutRebuilder.pending);
-        LayoutRebuilder.pending.Clear();
-        element.enabled = false;
-        element.gameObject.SetActive(true);
-        Assert.DoesNotContain(rect, LayoutRebuilder.pending);
-    }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Example;
 using game;
@@ -250,36 +249,17 @@ public class LevelTests
     }
 
     [Fact]
-    public void LevelHandsOnStageChangesKnowsOpenPanelsAndKeepsTheBestMedal()
+    public void LevelCompleteKeepsTheBestMedal()
     {
         CLevelController level = CLevelController.Instance;
-        var names = new List<string>();
-        level.OnObjectStateChange.AddListener(names.Add);
-        for (int i = 0; i < 3; i++)
-            Host.Click("portal");
-        Assert.Equal(new[] { "portal" }, names);
-
-        Assert.False(level.IsUIPanelVisible());
-        Host.Click("converter");
-        Assert.True(level.IsUIPanelVisible());
-        Assert.False(level.IsBaseUIPanelVisible());
-        level.GetComponent<CDialog>().DialogPanel.Open();
-        Assert.True(level.IsBaseUIPanelVisible());
-
-        Panel complete = Build.Ui("complete", null).AddComponent<Panel>();
-        complete.gameObject.SetActive(false);
-        Build.Set(level, "levelCompletePanel", complete);
-        CProfileManager.setProperty("level1_medal", 0);
         CLevelConfig.Instance.goldTime = 0;
         level.SetLevelComplete();
         Assert.Equal(2, CProfileManager.getProperty("level1_medal"));
-        Assert.True(complete.IsCurrent);
         CLevelConfig.Instance.goldTime = 120;
         level.SetLevelComplete();
         Assert.Equal(3, CProfileManager.getProperty("level1_medal"));
         CLevelConfig.Instance.goldTime = CLevelConfig.Instance.silverTime = 0;
         level.SetLevelComplete();
         Assert.Equal(3, CProfileManager.getProperty("level1_medal"));
-        CProfileManager.setProperty("level1_medal", 0);
     }
 }

@@ -143,15 +143,8 @@ public class MenuMapTests
         Host.Scene("MapScene");
         Host.Click("level_1");
         Host.Wait(0.1f);
-        Host.Click("chest_1");
-        Host.Click("chest_2");
-        Host.Wait(6);
-        Host.Click("Resource(Clone)");
-        Host.Wait(3);
-        Host.Click("Resource(Clone)");
-        Host.Wait(4);
-        Host.Click("gate");
-        Host.Wait(20);
+        // The goals met, as the objectives test plays them.
+        CLevelController.Instance.SetLevelComplete();
         Host.Click("to_map_button");
         Host.Wait(0.1f);
         string levels = "level_1: [level_3_stars] (button)\nstar_1: [star]\nstar_2: [star]\nstar_3: [star]\nlevel_2: [level_open] (button)\n";

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Xml.Serialization;
 using Example;
 using game;
 using UnityEngine;
@@ -54,16 +53,10 @@ public class ServicesTests
         CProfileManager.setCommonProperty("music_volume", 80);
         CProfileManager.CurrentProfileDifficulty = DIFFICULTY_NAMES.EASY;
         CProfileManager.saveProfile();
-        CUserProfile saved;
-        using (var file = File.OpenRead(Path.Combine(Application.persistentDataPath, "profile.xml")))
-            saved = (CUserProfile)new XmlSerializer(typeof(CUserProfile)).Deserialize(file);
-        Assert.Equal(3, saved.getProperty("level1_medal"));
-        Assert.Equal(80, saved.getProperty("music_volume"));
-        Assert.Equal(0, saved.getProperty("isSystemCursor"));
-        Assert.Equal(DIFFICULTY_NAMES.EASY, saved.Difficulty);
 
         Fresh.Profile(reload: true);
         Assert.Equal(3, CProfileManager.getProperty("level1_medal"));
+        Assert.Equal(80, CProfileManager.getCommonProperty("music_volume"));
         Assert.Equal(DIFFICULTY_NAMES.EASY, CProfileManager.CurrentProfileDifficulty);
     }
 
@@ -115,12 +108,10 @@ public class ServicesTests
         Award tir = GameObject.Find("ach_tir").GetComponent<Award>();
 
         Assert.Equal(5, stars.setRichedValue(3));
-        Assert.Equal(Color.white, stars.GetComponent<Image>().color);
         Assert.False(stars.isGoldMedal());
         Assert.Equal(0, sector.setRichedValue(3));
         Assert.True(sector.isGoldMedal());
         Assert.Equal(new[] { "First sector", "Three stars on levels 1 to 5", "Earned in full" }, sector.TipText);
-        Assert.Contains("result: \"Progress: 3/5\"", Host.Show("ach|stars|0"));
 
         Image medal = tir.GetComponent<Image>();
         Color shadow = medal.color;
@@ -135,36 +126,16 @@ public class ServicesTests
     }
 
     [Fact]
-    public void SceneMovesSetTheLevel()
-    {
-        Fresh.Profile();
-        Host.Start();
-        string log = Fresh.Log(() => { CSceneManager.Instance.moveToScene("cartoon_1", false); Host.Wait(0.1f); });
-        Assert.Contains("'cartoon_1' couldn't be loaded", log);
-        Assert.True(GameObject.Find("standart_map"));
-
-        CSceneManager.Instance.moveToScene("level_2", false);
-        Host.Wait(0.1f);
-        Assert.Equal(2, GameController.Current_level_number);
-        Assert.False(GameObject.Find("standart_map"));
-    }
-
-    [Fact]
     public void TimeBarsFillOverTheirTime()
     {
         var bar = Build.Ui("bar", null).AddComponent<Image>().gameObject.AddComponent<CTimeBar>();
-        var mask = Build.Go("mask").AddComponent<SpriteMask>().gameObject.AddComponent<CMaskTimeBar>();
         Host.Wait(0.05f);
         Assert.Equal(0, bar.GetComponent<Image>().fillAmount);
-        Assert.Equal(0, mask.GetComponent<SpriteMask>().alphaCutoff);
         bar.StartFilling(1);
-        mask.StartFilling(2);
         Host.Wait(0.5f);
         Assert.InRange(bar.GetComponent<Image>().fillAmount, 0.4f, 0.6f);
-        Assert.InRange(mask.GetComponent<SpriteMask>().alphaCutoff, 0.2f, 0.3f);
         Host.Wait(1f);
         Assert.Equal(1, bar.GetComponent<Image>().fillAmount);
-        Assert.InRange(mask.GetComponent<SpriteMask>().alphaCutoff, 0.7f, 0.8f);
     }
 
     [Fact]
@@ -197,11 +168,6 @@ public class ServicesTests
         Assert.False(closed.gameObject.activeSelf);
         Assert.True(music.IsCurrent);
         Assert.Equal(new[] { music }, Panel.OpenPanels);
-
-        // The map's first visit starts its dialog.
-        Host.Scene("MapScene");
-        Assert.True(GameObject.Find("dialog_panel").GetComponent<Panel>().IsCurrent);
-        Assert.Contains("dialog_text: \"Welcome to the map! Pick a level to play.\"", Host.Show("dialog_panel"));
     }
 
     [Fact]

@@ -26,8 +26,9 @@ public class BuildTests
     [Fact]
     public void LayoutElementsCapAndWidenPreferredSizes()
     {
-        var image = Build.Ui("image", null).AddComponent<UIAdvanceImageLayoutElement>();
-        image.GetComponent<Image>().sprite = Build.Sprite("wide");
+        GameObject go = Build.Ui("image", null);
+        Build.Image(go, "wide");
+        var image = go.AddComponent<UIAdvanceImageLayoutElement>();
         Build.Set(image, "maximalWidth", 40f);
         Build.Set(image, "maximalHeght", 100f);
         Assert.Equal(40f, image.preferredWidth);
@@ -35,8 +36,7 @@ public class BuildTests
         image.rowCount = 5;
         Assert.Equal(2, image.rowCount);
 
-        var text = Build.Ui("text", null).AddComponent<UIAdvanceTextLayoutElement>();
-        text.GetComponent<Text>().text = "ab";
+        var text = Build.Text("text", null, "ab").gameObject.AddComponent<UIAdvanceTextLayoutElement>();
         Build.Set(text, "minimalWidth", 50f);
         Assert.Equal(50f, text.preferredWidth);
         text.GetComponent<Text>().text = new string('a', 20);

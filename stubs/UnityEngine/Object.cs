@@ -23,7 +23,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
         public override bool Equals(object o) => o is Object other ? this == other : o == null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static void Destroy(Object obj, float t = 0) => PlayerLoop.Destroy(obj, t);
         public static void DontDestroyOnLoad(Object obj) => PlayerLoop.RootOf(obj).keep = true;
@@ -39,7 +38,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public sealed class GameObject : Object
     {
@@ -96,9 +95,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (!typeof(Transform).IsAssignableFrom(r.type) && GetComponent(r.type) == null)
-                    AddComponent(r.type);
             Component c = PlayerLoop.Create(this, type);
             PlayerLoop.Fill(c);
             if (activeInHierarchy)
@@ -107,17 +103,13 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponentInChildren<T>(bool includeInactive = false) => transform.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.GetComponentsInChildren<T>(includeInactive);
 
-        public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, SendMessageOptions options)
         {
-            bool found = false;
             foreach (Component c in components.ToList())
-                found |= PlayerLoop.Call(c, methodName);
-            if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                PlayerLoop.Call(c, methodName);
         }
     }
 
@@ -128,15 +120,11 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Subtree(includeInactive).SelectMany(t => t.gameObject.components.OfType<T>()).ToArray();
-
-        public void SendMessage(string methodName, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            gameObject.SendMessage(methodName, options);
     }
 
     public class Behaviour : Component
@@ -180,21 +168,14 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-        public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
-
+        // Every object keeps scale 1 and rotation is left out: a position is its parent's plus its own.
         public Vector3 position
         {
             get => parent == null ? localPosition : parent.TransformPoint(localPosition);
-            set => localPosition = parent == null ? value : parent.InverseTransformPoint(value);
+            set => localPosition = parent == null ? value : value - parent.position;
         }
 
-        public Vector3 TransformPoint(Vector3 p) => position + Vector3.Scale(lossyScale, p);
-
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 s = lossyScale, d = p - position;
-            return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
-        }
+        public Vector3 TransformPoint(Vector3 p) => position + p;
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -245,11 +226,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
-    {
-        public Type type;
-        public RequireComponent(Type type) => this.type = type;
-    }
+    public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 
     [AttributeUsage(AttributeTargets.Class)]
     public class DefaultExecutionOrder : Attribute

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 
@@ -24,7 +23,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal float until;
         internal int frame;
         internal bool endOfFrame, done;
@@ -81,7 +80,6 @@ namespace UnityEngine
                 DestroyNow(d.obj);
             }
             Input.up.Clear();
-            UI.LayoutRebuilder.pending.Clear();
             if (pendingScene == null)
                 return false;
             SwapScene();
@@ -120,7 +118,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method found by name on the most derived declaration, any access.</summary>
-        internal static bool Call(Component c, string message)
+        internal static void Call(Component c, string message)
         {
             Type type = c.GetType();
             if (!messages.TryGetValue((type, message), out MethodInfo m))
@@ -131,7 +129,7 @@ namespace UnityEngine
                 messages[(type, message)] = m;
             }
             if (m == null)
-                return false;
+                return;
             try
             {
                 m.Invoke(c, null);
@@ -140,7 +138,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException);
             }
-            return true;
         }
 
         internal static Component Create(GameObject go, Type type)
@@ -216,8 +213,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner };
-            c.stack.Push(routine);
+            var c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             Step(c);
             return c;
@@ -239,40 +235,20 @@ namespace UnityEngine
         static void Step(Coroutine c)
         {
             c.frame = Time.frameCount;
-            while (!c.done)
+            try
             {
-                IEnumerator top = c.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    c.done = true;
-                    return;
-                }
-                if (!more)
-                {
-                    c.stack.Pop();
-                    c.done = c.stack.Count == 0;
-                    continue;
-                }
-                switch (top.Current)
-                {
-                    case IEnumerator inner:
-                        c.stack.Push(inner);
-                        continue;
-                    case WaitForSeconds w:
-                        c.until = Time.time + w.seconds;
-                        break;
-                    case WaitForEndOfFrame _:
-                        c.endOfFrame = true;
-                        break;
-                }
-                return;
+                c.done = !c.routine.MoveNext();
             }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                c.done = true;
+            }
+            if (c.done)
+                return;
+            if (c.routine.Current is WaitForSeconds w)
+                c.until = Time.time + w.seconds;
+            c.endOfFrame = c.routine.Current is WaitForEndOfFrame;
         }
 
         internal static void Destroy(Object obj, float t)
@@ -301,8 +277,6 @@ namespace UnityEngine
             }
             if (obj is Behaviour b && b.live)
                 SetLive(b, false);
-            if (obj is Behaviour a && a.awoken)
-                Call(a, "OnDestroy");
             if (obj is MonoBehaviour m)
                 StopCoroutines(m);
             obj.destroyed = true;
@@ -399,14 +373,10 @@ namespace UnityEngine
             Type type = v.GetType();
             if (type.IsValueType || type == typeof(string))
                 return v;
-            object copy = New(type);
+            object copy = Activator.CreateInstance(type, true);
             CopyFields(v, copy, map);
             return copy;
         }
-
-        static object New(Type type) =>
-            type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(type, true) : RuntimeHelpers.GetUninitializedObject(type);
 
         /// <summary>As Unity's serializer does: no serialized list, array, string or class field is left null.</summary>
         internal static void Fill(object o, int depth = 0)
@@ -420,7 +390,7 @@ namespace UnityEngine
                     continue;
                 object v = f.GetValue(o);
                 if (v == null)
-                    f.SetValue(o, v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : New(t));
+                    f.SetValue(o, v = t == typeof(string) ? "" : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0) : Activator.CreateInstance(t, true));
                 if (v is IEnumerable items && !(v is string))
                 {
                     foreach (object i in items)

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -48,7 +47,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, string> values = new Dictionary<string, string>();
         public static void SetString(string key, string value) => values[key] = value;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out string v) ? v : defaultValue;
+        public static string GetString(string key) => values.TryGetValue(key, out string v) ? v : "";
     }
 
     /// <summary>Loads from the Resources folder beside the program.</summary>
@@ -56,9 +55,8 @@ namespace UnityEngine
     {
         public static T Load<T>(string path) where T : Object
         {
-            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-            file = new[] { file, file + ".txt", file + ".xml" }.FirstOrDefault(File.Exists);
-            return typeof(T) == typeof(TextAsset) && file != null ? (T)(Object)new TextAsset(File.ReadAllText(file)) { name = path } : null;
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            return typeof(T) == typeof(TextAsset) && File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllText(file)) { name = path } : null;
         }
     }
 
@@ -68,7 +66,7 @@ namespace UnityEngine
         public TextAsset(string text) => this.text = text;
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
 
     public static class Cursor
     {
@@ -79,8 +77,7 @@ namespace UnityEngine
 
     public class Texture2D : Object
     {
-        public int width, height;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class Sprite : Object
@@ -107,8 +104,7 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 size = Vector2.one;
-        public Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, size));
+        public Bounds bounds => new Bounds(transform.position, Vector3.one);
     }
 
     public class BoxCollider2D : Collider2D { }
@@ -122,14 +118,12 @@ namespace UnityEngine
 
     public class SpriteMask : Behaviour
     {
-        public Sprite sprite;
         public float alphaCutoff = 0.5f;
     }
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
+        public void Play() { }
     }
 
     public class AudioSource : Behaviour

@@ -93,26 +93,22 @@ namespace UnityEngine.UI
         int layoutPriority { get; }
     }
 
+    /// <summary>Nothing is laid out here.</summary>
     public static class LayoutRebuilder
     {
-        /// <summary>Stand-in only: marked this frame; the rebuild at the frame's end clears it.</summary>
-        public static readonly HashSet<RectTransform> pending = new HashSet<RectTransform>();
-        public static void MarkLayoutForRebuild(RectTransform rect) => pending.Add(rect);
+        public static void MarkLayoutForRebuild(RectTransform rect) { }
     }
 
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public virtual void CalculateLayoutInputHorizontal() { }
-        public virtual void CalculateLayoutInputVertical() { }
         public virtual float minWidth => 0;
         public virtual float minHeight => 0;
         public virtual float flexibleWidth => -1;
         public virtual float flexibleHeight => -1;
-        public virtual int layoutPriority => 0;
     }
 
-    public class Image : Graphic, ILayoutElement
+    public class Image : Graphic
     {
         public Sprite sprite;
         public float fillAmount = 1;
@@ -126,13 +122,12 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>Preferred sizes from the text's length and the font size.</summary>
-    public class Text : Graphic, ILayoutElement
+    /// <summary>Preferred sizes from the text's length, in a 14 point font.</summary>
+    public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
-        public float preferredWidth => text.Split('\n').Max(l => l.Length) * fontSize * 0.5f;
-        public float preferredHeight => text.Split('\n').Length * fontSize * 1.2f;
+        public float preferredWidth => text.Split('\n').Max(l => l.Length) * 7f;
+        public float preferredHeight => text.Split('\n').Length * 16.8f;
     }
 
     public class Button : UIBehaviour

@@ -151,7 +151,7 @@ namespace game
         {
             if (checkMarker == null)
             {
-                checkMarker = Instantiate(CLevelController.Instance.defaultCheckMark);
+                checkMarker = Instantiate(CLevelController.Instance.defaultCheckMark, transform, false);
             }
             else
             {
@@ -251,7 +251,10 @@ namespace game
             {
                 return;
             }
+            // The list holds copies: the filled slot is written back.
+            int slot = CurrentStage.RequiredWorkers.IndexOf(reqWorker);
             reqWorker.Worker = worker;
+            CurrentStage.RequiredWorkers[slot] = reqWorker;
             worker.SetWorkAnimation(reqWorker.Animation, CurrentStage.WorkTime);
             arrivedWorkers.Add(worker);
             // The timer starts only once the last required worker arrives, and its end is timed
@@ -387,6 +390,13 @@ namespace game
         {
             arrivedWorkers.Clear();
             workersOffsetIndex = 0;
+            // The stage's worker slots are freed with them.
+            for (int i = 0; CurrentStage != null && i < CurrentStage.RequiredWorkers.Count; i++)
+            {
+                RequiredWorker slot = CurrentStage.RequiredWorkers[i];
+                slot.Worker = null;
+                CurrentStage.RequiredWorkers[i] = slot;
+            }
         }
 
 

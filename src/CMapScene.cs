@@ -27,7 +27,7 @@ namespace game {
 
 		public int[] extraLevelActivators = {
 			0, 101, 101, 102, 103, 104, 105, 106, 107, 108,
-			109, 110, 111, 112, 113, 114
+			109, 110, 111, 112, 113, 114, 115, 116, 117
 		};
 
 		public int[] collectionsLevelActivators = {
@@ -126,7 +126,7 @@ namespace game {
 			var completedColectionsLevels = GameObject.Find("done_colections_levels");
 			if (completedColectionsLevels)
 				completedColectionsLevels.GetComponent<Text>().text =
-					openedExtraLevelsCount + "/" + collections_levels_count;
+					openedExtraLevelsCount + "/" + extra_levels_count;
 
 			// The collection hint shows only once the last standard level has a medal and level
 			// 1001 has none.

@@ -68,7 +68,7 @@ namespace game
             if (tipButton)
             {
                 tipButton
-                .onClick.AddListener(() => { DecreaseStopCount(); });
+                .onClick.AddListener(DecreaseStopCount);
             }
 
 
@@ -137,12 +137,16 @@ namespace game
         {
             stopCount--;
 
-            // When the count is reached, the parent is notified, the arrow hides, and the listener
-            // is removed.
+            // When the count is reached, the parent is notified, the arrow hides, and the listeners
+            // are removed.
             if (stopCount <= 0)
             {
                 parent.ArowDeactiv();
                 gameObject.SetActive(false);
+                if (tipButton)
+                {
+                    tipButton.onClick.RemoveListener(DecreaseStopCount);
+                }
                 if (isUniversalObject)
                 {
                     universalObject.OnStateChange

@@ -39,8 +39,9 @@ namespace game
             {
                 CLevelController.Instance.AddBonusIncomeResource(refiningResourses[currentStageIndex], -resourceBonus);
             }
-            // A zero step (used for the initial stage) adds no new bonus.
-            if (inc != 0)
+            // A zero step (used for the initial stage) adds no new bonus, nor does a step that keeps
+            // the resource whose bonus is already held (from stage 1 on).
+            if (inc != 0 && (currentStageIndex == 0 || refiningResourses[currentStageIndex] != refiningResourses[rNextStageIndex]))
             {
                 CLevelController.Instance.AddBonusIncomeResource(refiningResourses[rNextStageIndex], resourceBonus);
             }

@@ -30,6 +30,8 @@ public class LevelTests
     [Fact]
     public void HoverShowsNameNeedsAndIncomeAndLeaveHidesIt()
     {
+        // Every object finds its main image: loading logs nothing.
+        Assert.Equal("", Fresh.Log(() => Host.Scene("level_1")));
         Host.Hover("stone");
         Assert.Equal("bubble_name: \"Big stone\"\nbubble_need: \"food 2\"\nbubble_incom: \"gold 3\"\nbubble_times: \"\"\n", Host.Show("bubble").Replace("\r", ""));
         Host.Leave("stone");
@@ -48,7 +50,7 @@ public class LevelTests
         Vector3 start = GameObject.Find("worker_2").transform.position;
         Host.Click("stone");
         Assert.Equal(8, Held("food"));
-        Assert.Contains("check_mark(Clone): [check_mark]", Host.Show());
+        Assert.Contains("check_mark(Clone): [check_mark]", Host.Show("stone"));
         Host.Wait(0.3f);
         Assert.NotEqual(start, GameObject.Find("worker_2").transform.position);
         Host.Wait(3);
@@ -89,13 +91,16 @@ public class LevelTests
         Host.Click("mill");
         Host.Wait(4);
         Assert.True(Active("mill/main_image/mill_1"));
+        // Upgraded again on the same resource, it keeps its bonus and adds none.
+        Host.Click("mill");
+        Host.Wait(4);
         Host.Click("forest");
         Host.Wait(4);
         Collect();
-        // 10 - 2 for the mill, 2 from the tree, 2 of the mill's flat bonus.
-        Assert.Equal(12, Held("wood"));
+        // 10 - 4 for the mill, 2 from the tree, 2 of the mill's flat bonus.
+        Assert.Equal(10, Held("wood"));
         Assert.Equal("", Host.Show("Resource(Clone)"));
-        Assert.Equal("wood 12, food 10, gold 5, key 0", Find<UnityEngine.UI.Text>("inventory").text);
+        Assert.Equal("wood 10, food 10, gold 5, key 0", Find<UnityEngine.UI.Text>("inventory").text);
     }
 
     [Fact]
@@ -227,8 +232,13 @@ public class LevelTests
         Host.Wait(4);
         Assert.Contains("[hero]", Host.Show("hero"));
 
+        // Each of the four comes to a slot of its own.
+        var house = Find<CRepairable>("house");
+        int crew = 0;
+        house.Stages[0].interaction.StartInteraction.AddListener(t => crew = house.CurrentStage.RequiredWorkers.Select(w => w.Worker).Distinct().Count());
         Host.Click("house");
         Host.Wait(10);
+        Assert.Equal(4, crew);
         Assert.Equal("house_fixed", Image("house"));
         // The timer pays a gold a count, again and again.
         int gold = Held("gold");

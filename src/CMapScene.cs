@@ -138,7 +138,7 @@ namespace game {
 
 				go = GameObject.Find("collection_bubble");
 				if (go)
-					go.gameObject.SetActive(true);
+					go.SetActive(true);
 			}
 
 			int allCount2 = 0;
@@ -250,7 +250,7 @@ namespace game {
 				// Включаем звезды
 				int minV = Mathf.Min(3, btn.transform.childCount);
 				for (int j = 0; j < minV; j++)
-					btn.transform.GetChild(j).gameObject.SetActive(j < count ? true : false);
+					btn.transform.GetChild(j).gameObject.SetActive(j < count);
 
 				// Меняем спрайт желтый / синий
 				btn.GetComponent<Image>().sprite = sprites[count + 1];
@@ -324,8 +324,7 @@ namespace game {
 			string text = (levelNum % 100 > 60) ?
 				(levelNum - 60).ToString() : (levelNum % 100).ToString();
 			if (levelNum > 60) text += " (A)";
-			Transform temp_tr = bubble.transform;
-			temp_tr.position = _button.GetComponent<Transform>().position;
+			bubble.transform.position = _button.transform.position;
 			Text bubbleText = bubble.GetComponentInChildren<Text>();
 			Transform texUnderTr = bubble.GetComponentInChildren<Image>().transform;
 			bubbleText.text = text;
@@ -338,10 +337,9 @@ namespace game {
 				return;
 
 			bubble.SetActive(true);
-			Transform temp_tr = bubble.transform;
 			Text bubbleText = bubble.GetComponentInChildren<Text>();
 			Transform texUnderTr = bubble.GetComponentInChildren<Image>().transform;
-			temp_tr.position = _button.GetComponent<Transform>().position;
+			bubble.transform.position = _button.transform.position;
 
 			// Name text before the last underscore is the text key and the rest is its parameter.
 			int underscore_place = _button.gameObject.name.LastIndexOf('_');
@@ -364,15 +362,14 @@ namespace game {
 				return;
 
 			bubble.SetActive(true);
-			bubble.transform.position = _button.GetComponent<Transform>().position;
+			bubble.transform.position = _button.transform.position;
 			bubble.transform.localScale = new Vector3(1f, 1f, 1f);
 			Text bubbleText = bubble.GetComponentInChildren<Text>();
 			bubbleText.transform.localScale = new Vector3(1f, 1f, 1f);
 		}
 
 		public void HideGoldStarBubble() {
-			var go = GameObject.Find("gold_star_buble").gameObject;
-			go.SetActive(false);
+			GameObject.Find("gold_star_buble").SetActive(false);
 		}
 
 		public void PlayLastLevel() {

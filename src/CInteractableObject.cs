@@ -345,7 +345,7 @@ namespace game
             }
             else
             {
-                info = new BubbleInfo(this.NameTitle, transform.position, null, null, E_PEOPLE_TYPE.E_TIME, null);
+                info = new BubbleInfo(NameTitle, transform.position, null, null, E_PEOPLE_TYPE.E_TIME, null);
             }
             // When a plain worker can reach the object but the full crew cannot, the missing
             // worker count is added to the bubble's needs as a worker icon.
@@ -367,7 +367,7 @@ namespace game
 
             // Integer division spreads workers left and right in turn: index 1 gives 0, 2 gives
             // -0.5, 3 gives 0.5, 4 gives -1.
-            float pos = (workersOffsetIndex / 2) * 1f * (((float)workersOffsetIndex % 2) - 0.5f);
+            float pos = (workersOffsetIndex / 2) * ((workersOffsetIndex % 2) - 0.5f);
             return Vector3.left * pos;
         }
 

@@ -67,7 +67,7 @@ namespace game
             workersOffsetIndex++;
 
             // Same spread as the base, with each worker also raised by half its sideways distance.
-            float pos = (workersOffsetIndex/2) * 1f * (((float)workersOffsetIndex%2 ) - 0.5f);
+            float pos = (workersOffsetIndex/2) * ((workersOffsetIndex%2 ) - 0.5f);
             return new Vector3(pos, Mathf.Abs(pos/2), 0);
         }
     }

@@ -25,7 +25,6 @@ namespace game
         protected void PlayClickFX()
         {
             var mousePosition = (Vector2)Input.mousePosition;
-            mousePosition.y = mousePosition.y;
             var worldPos = Camera.main.ScreenPointToRay(mousePosition).origin;
             worldPos.z = ClickFX.transform.position.z;
             ClickFX.transform.position = worldPos;
@@ -45,7 +44,7 @@ namespace game
             UnityEventFloat stVal = CurrentStage.interaction.StartInteraction;
             // Sends progress after this click: with WorkTime 4 and 4 clicks left it sends 0.25,
             // and on the last click 1.
-            stVal.Invoke(1-((float)(clickLeft - 1) / CurrentStage.WorkTime));
+            stVal.Invoke(1-((clickLeft - 1) / CurrentStage.WorkTime));
             clickLeft--;
             if (clickLeft <= 0)
             {

@@ -21,9 +21,7 @@ namespace game
 		{
 			// Defaults to the single stage created below.
 			current_stage = 1;
-			var newGO = new List<Stage>();
-			newGO.Add(new Stage());
-			stages = newGO;
+			stages = new List<Stage> { new Stage() };
 		}
 
 		public Stage GetStageByName(string _name)

@@ -30,7 +30,6 @@ namespace game
             // shown after.
             currentStageIndex = startStage;
             setCurentStageImageActive(true);
-            currentStageIndex = startStage;
             additionalWorker = GetComponentInChildren<CWorker>(true);
 
             // Listener on StartupInteraction, so it runs one frame after level start.

@@ -73,11 +73,11 @@ namespace game
 
         private void FindTextAndFill(string textName, string text)
         {
-            Transform name = transform.Find(textName);
-            if (!name) return;
-            Text namet = name.GetComponent<Text>();
-            if (!namet) return;
-            namet.text = text;
+            Transform child = transform.Find(textName);
+            if (!child) return;
+            Text childText = child.GetComponent<Text>();
+            if (!childText) return;
+            childText.text = text;
         }
 
         public void MouseOver()
